@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using fernEngine.utils;
-using fernEngine.Interface;
-using fernEngine.Graph;
 using fernEngine;
 using fernEngine.MyEffect;
 using House_Of_Cockroach.Storage;

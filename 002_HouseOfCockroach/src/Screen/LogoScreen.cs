@@ -64,7 +64,7 @@ namespace House_Of_Cockroach.Screen
                     // does not carry into the menu.
                     cueLOGO.Stop(AudioStopOptions.AsAuthored);
                     cueLOGO.Dispose();
-                    Game1.gameCurState = (int)Game1.game_state.Game_Menu;
+                    Game1.gameCurState = (int)GameState.PressStartScreen;
                     Game1.gameStateFirstTimeEnter = true;
                 }
             }

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 using House_Of_Cockroach.MyGamePad;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.GamerServices;
 using House_Of_Cockroach.Storage;
 
@@ -165,7 +164,7 @@ namespace House_Of_Cockroach.Screen
                 ScreenManager.audioManager.PlayMenuSound("A Button");
                 if (curIndex == 0)
                 {
-                    nextSate = (short)Game1.ScreenState.playGameMap1;
+                    nextSate = (short)GameState.LevelScreen;
                     stage = MainMenuStage.changeStage;
                 }
                 else if (curIndex == 1)
@@ -182,12 +181,12 @@ namespace House_Of_Cockroach.Screen
                         OptionScreen.playerIn = Microsoft.Xna.Framework.PlayerIndex.Four;
                     
                     OptionScreen.isFromMainMenu = true;
-                    nextSate = (short)Game1.ScreenState.optionScreen;
+                    nextSate = (short)GameState.OptionScreen;
                     stage = MainMenuStage.changeStage;
                 }
                 else if (curIndex == 2)
                 {
-                    nextSate = (short)Game1.ScreenState.creditSceen;
+                    nextSate = (short)GameState.CreditScreen;
                     stage = MainMenuStage.changeStage;
                 }
                 else if (curIndex == 3)

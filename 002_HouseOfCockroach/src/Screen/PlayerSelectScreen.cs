@@ -275,7 +275,7 @@ namespace House_Of_Cockroach.Screen
                 else
                 {
                     stage = PlayerSelectStage.changeStage;
-                    nextSate = (short)State.mainMenuScreen;
+                    nextSate = (short)GameState.MainMenuScreen;
                 }
             }
         }
@@ -358,7 +358,7 @@ namespace House_Of_Cockroach.Screen
             isLoading = true;
             loadingThread = new Thread(new ThreadStart(LoadingDataDelegate));
             loadingThread.Start();
-            nextSate = (short)State.gamePlayScreen;
+            nextSate = (short)GameState.GamePlayScreen;
             GamePlayScreen.gamePlayStage = GamePlayStage.play;
         }
 

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using fernEngine.physics;
 using fernEngine.physics.skinnedModel;
-using fernEngine.object2D;
 using fernEngine.utils;
 using fernEngine.camera;
 using House_Of_Cockroach.Sound;

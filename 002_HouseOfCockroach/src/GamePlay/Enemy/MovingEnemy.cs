@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 
 using fernEngine.camera;
 using fernEngine.utils;
-using fernEngine.animation;
 using fernEngine.physics;
 using HOCData.ShareData;
 using HOCData.ShareData.Waypoint;

@@ -12,7 +12,6 @@ using fernEngine.utils.math;
 using House_Of_Cockroach.GamePlay.Enemy;
 using fernEngine;
 using fernEngine.utils;
-using House_Of_Cockroach.GamePlay.Tower;
 using House_Of_Cockroach.GamePlay.Particle;
 using House_Of_Cockroach.MyGamePad;
 using House_Of_Cockroach.Screen;

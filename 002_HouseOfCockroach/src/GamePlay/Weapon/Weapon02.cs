@@ -13,7 +13,6 @@ using fernEngine;
 using fernEngine.utils;
 using House_Of_Cockroach.MyGamePad;
 using House_Of_Cockroach.GamePlay.Particle;
-using House_Of_Cockroach.Manager;
 using House_Of_Cockroach.Screen;
 #endregion
 
