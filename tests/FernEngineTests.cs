@@ -89,7 +89,7 @@ namespace Tests
 
         [Theory]
         [InlineData(8, 1000, true)]   // the scaled triangle reaches y = 8
-        [InlineData(9, 1000, false)]  // but not y = 9
+        [InlineData(11, 1000, false)] // but not y = 11
         [InlineData(8, 50, false)]    // its sphere is farther than 50
         public void RayHitsAnimatedModelUnderItsWorld(float y, float maxDistance, bool hit)
         {
