@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace fernEngine
 {
@@ -22,6 +23,37 @@ namespace fernEngine
         public Vector3 P1 { get { return points[1]; } }
         public Vector3 P2 { get { return points[2]; } }
         #endregion
+
+        /// <summary>
+        /// The nearest triangle ahead of the ray among the Triangle[] tags of the model's meshes,
+        /// or null; on a hit, distance is its ray parameter.
+        /// </summary>
+        internal static Triangle NearestHit(Model collisModel, ref Vector3 position, ref Vector3 direction, ref float distance)
+        {
+            Triangle nearest = null;
+            float nearestT = float.MaxValue;
+            float t;
+
+            foreach (ModelMesh mesh in collisModel.Meshes)
+            {
+                Triangle[] triangles = mesh.Tag as Triangle[];
+                if (triangles == null)
+                    continue;
+
+                for (int i = 0; i < triangles.Length; i++)
+                {
+                    if (triangles[i].RayHit(ref position, ref direction, out t) && t < nearestT)
+                    {
+                        nearestT = t;
+                        nearest = triangles[i];
+                    }
+                }
+            }
+
+            if (nearest != null)
+                distance = nearestT;
+            return nearest;
+        }
 
         /// <summary>
         /// Möller–Trumbore: where the ray position + t * direction crosses the triangle, either

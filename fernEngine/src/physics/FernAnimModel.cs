@@ -86,29 +86,7 @@ namespace fernEngine.physics
             Vector3 position = Vector3.Transform(ray.Position, inverseWorld);
             Vector3 direction = Vector3.TransformNormal(ray.Direction, inverseWorld);
 
-            bool isHit = false;
-            float nearest = float.MaxValue;
-            float t;
-
-            foreach (ModelMesh mesh in collisModel.Meshes)
-            {
-                Triangle[] triangles = mesh.Tag as Triangle[];
-                if (triangles == null)
-                    continue;
-
-                for (int i = 0; i < triangles.Length; i++)
-                {
-                    if (triangles[i].RayHit(ref position, ref direction, out t) && t < nearest)
-                    {
-                        nearest = t;
-                        isHit = true;
-                    }
-                }
-            }
-
-            if (isHit)
-                distance = nearest;
-            return isHit;
+            return Triangle.NearestHit(collisModel, ref position, ref direction, ref distance) != null;
         }
 
         /// <summary>

@@ -96,30 +96,11 @@ namespace fernEngine.physics
             if (collisModel == null)
                 return false;
 
-            bool isHit = false;
-            float nearest = float.MaxValue;
-            float t;
-
-            foreach (ModelMesh mesh in collisModel.Meshes)
-            {
-                Triangle[] triangles = mesh.Tag as Triangle[];
-                if (triangles == null)
-                    continue;
-
-                for (int i = 0; i < triangles.Length; i++)
-                {
-                    if (triangles[i].RayHit(ref ray.Position, ref ray.Direction, out t) && t < nearest)
-                    {
-                        nearest = t;
-                        collisionTriangle = triangles[i];
-                        isHit = true;
-                    }
-                }
-            }
-
-            if (isHit)
-                distance = nearest;
-            return isHit;
+            Triangle hit = Triangle.NearestHit(collisModel, ref ray.Position, ref ray.Direction, ref distance);
+            if (hit == null)
+                return false;
+            collisionTriangle = hit;
+            return true;
         }
         #endregion
 
