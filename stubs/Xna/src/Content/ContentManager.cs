@@ -130,8 +130,8 @@ namespace Microsoft.Xna.Framework.Content
         /// <summary>
         /// Reads one element of XNA's intermediate XML as the given type: Null="true" is null; a Type
         /// attribute (full type name, "[]" for arrays) picks a subclass; strings, numbers (invariant
-        /// culture), booleans and enum names are text; TimeSpan is an XML duration; Vector2/3/4,
-        /// Quaternion and Matrix are space-separated floats; Texture, Texture2D, Effect, SpriteFont,
+        /// culture), booleans and enum names are text; TimeSpan is an XML duration; Vector2/3/4
+        /// and Matrix are space-separated floats; Texture, Texture2D, Effect, SpriteFont,
         /// Model and Song are asset names loaded through this manager; arrays and lists are Item
         /// children (or, of numbers, space-separated text); dictionaries are Item elements holding
         /// Key and Value; any other object has an element per public field or property, or member
@@ -153,13 +153,12 @@ namespace Microsoft.Xna.Framework.Content
                 || type == typeof(Model) || type == typeof(Song))
                 return Load(text, type == typeof(Texture) ? typeof(Texture2D) : type);
 
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Quaternion) || type == typeof(Matrix))
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Matrix))
             {
                 float[] f = ReadFloats(element);
                 if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
                 if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
                 if (type == typeof(Vector4)) return new Vector4(f[0], f[1], f[2], f[3]);
-                if (type == typeof(Quaternion)) return new Quaternion(f[0], f[1], f[2], f[3]);
                 return new Matrix(f[0], f[1], f[2], f[3], f[4], f[5], f[6], f[7], f[8], f[9], f[10], f[11], f[12], f[13], f[14], f[15]);
             }
 
