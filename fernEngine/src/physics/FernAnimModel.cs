@@ -12,8 +12,6 @@ namespace fernEngine.physics
     public class FernAnimModel
     {
         #region Fields
-        protected Game game;
-
         public Model model;
         public Model collisModel;
         public AnimationPlayer animationPlayer;
@@ -35,7 +33,6 @@ namespace fernEngine.physics
 
         public FernAnimModel(Game game)
         {
-            this.game = game;
             world = Matrix.Identity;
             shadow = Matrix.Identity;
         }

@@ -162,11 +162,6 @@ namespace fernEngine.physics.skinnedModel
             return boneTransforms;
         }
 
-        public Matrix[] GetWorldTransforms()
-        {
-            return worldTransforms;
-        }
-
         public Matrix[] GetSkinTransforms()
         {
             return skinTransforms;

@@ -91,7 +91,6 @@ namespace Microsoft.Xna.Framework.Audio
         }
 
         #region Properties
-        public string Name { get { return name; } }
         public bool IsStopped { get { lock (AudioEngine.sync) return state == State.Stopped; } }
         public bool IsDisposed { get { lock (AudioEngine.sync) return isDisposed; } }
         #endregion

@@ -36,7 +36,7 @@ namespace Microsoft.Xna.Framework
 
         #region Properties
         public GameServiceContainer Services { get { return services; } }
-        public ContentManager Content { get { return content; } set { content = value; } }
+        public ContentManager Content { get { return content; } }
         public GameComponentCollection Components { get { return components; } }
         public GameWindow Window { get { return window; } }
 

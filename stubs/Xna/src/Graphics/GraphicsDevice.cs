@@ -124,36 +124,23 @@ namespace Microsoft.Xna.Framework.Graphics
     #region Enums
     public enum SurfaceFormat
     {
-        Unknown = -1,
         Color = 1
     }
 
     public enum DepthFormat
     {
-        Unknown = -1,
         Depth24Stencil8 = 48,
-        Depth24Stencil8Single = 49,
-        Depth24Stencil4 = 50,
-        Depth24 = 51,
-        Depth32 = 52,
-        Depth16 = 54,
-        Depth15Stencil1 = 56
+        Depth24 = 51
     }
 
     public enum PrimitiveType
     {
         PointList = 1,
-        LineList = 2,
-        LineStrip = 3,
-        TriangleList = 4,
-        TriangleStrip = 5,
-        TriangleFan = 6
+        TriangleList = 4
     }
 
     public enum CullMode
     {
-        None = 1,
-        CullClockwiseFace = 2,
         CullCounterClockwiseFace = 3
     }
     #endregion

@@ -52,7 +52,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public ModelBoneCollection Bones { get { return bones; } }
         public ModelMeshCollection Meshes { get { return meshes; } }
-        public ModelBone Root { get { return bones[0]; } }
         public object Tag { get; set; }
 
         /// <summary>Each bone's transform times its parents' transforms, by bone index.</summary>

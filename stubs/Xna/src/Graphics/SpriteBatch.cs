@@ -75,17 +75,13 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum SpriteBlendMode
     {
         None,
-        AlphaBlend,
-        Additive
+        AlphaBlend
     }
 
     public enum SpriteSortMode
     {
         Deferred,
-        Immediate,
-        Texture,
-        BackToFront,
-        FrontToBack
+        Immediate
     }
 
     public enum SaveStateMode
@@ -96,9 +92,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum SpriteEffects
     {
-        None = 0,
-        FlipHorizontally = 1,
-        FlipVertically = 256
+        None = 0
     }
     #endregion
 }

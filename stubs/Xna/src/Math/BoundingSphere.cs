@@ -54,21 +54,6 @@ namespace Microsoft.Xna.Framework
             float radii = Radius + sphere.Radius;
             return (Center - sphere.Center).LengthSquared() < radii * radii;
         }
-
-        public float? Intersects(Ray ray)
-        {
-            return ray.Intersects(this);
-        }
-
-        public ContainmentType Contains(BoundingSphere sphere)
-        {
-            float distance = Vector3.Distance(Center, sphere.Center);
-            if (Radius + sphere.Radius < distance)
-                return ContainmentType.Disjoint;
-            if (Radius - sphere.Radius < distance)
-                return ContainmentType.Intersects;
-            return ContainmentType.Contains;
-        }
         #endregion
     }
 }

@@ -13,11 +13,6 @@ namespace Microsoft.Xna.Framework
         #endregion
 
         #region Methods
-        public static float ToRadians(float degrees)
-        {
-            return degrees * 0.01745329f;
-        }
-
         public static float Lerp(float value1, float value2, float amount)
         {
             return value1 + (value2 - value1) * amount;

@@ -35,7 +35,6 @@ namespace Microsoft.Xna.Framework
         public Vector3 Translation
         {
             get { return new Vector3(M41, M42, M43); }
-            set { M41 = value.X; M42 = value.Y; M43 = value.Z; }
         }
         #endregion
 
@@ -145,13 +144,6 @@ namespace Microsoft.Xna.Framework
         #endregion
 
         #region Arithmetic
-        public static Matrix Multiply(Matrix matrix1, Matrix matrix2)
-        {
-            Matrix result;
-            Multiply(ref matrix1, ref matrix2, out result);
-            return result;
-        }
-
         public static void Multiply(ref Matrix a, ref Matrix b, out Matrix result)
         {
             result = new Matrix(

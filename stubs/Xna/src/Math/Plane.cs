@@ -16,12 +16,6 @@ namespace Microsoft.Xna.Framework
             D = d;
         }
 
-        public Plane(Vector3 normal, float d)
-        {
-            Normal = normal;
-            D = d;
-        }
-
         /// <summary>Normal = normalized Cross(point2 - point1, point3 - point1).</summary>
         public Plane(Vector3 point1, Vector3 point2, Vector3 point3)
         {
@@ -41,11 +35,6 @@ namespace Microsoft.Xna.Framework
         public float DotCoordinate(Vector3 value)
         {
             return Vector3.Dot(Normal, value) + D;
-        }
-
-        public float DotNormal(Vector3 value)
-        {
-            return Vector3.Dot(Normal, value);
         }
         #endregion
     }

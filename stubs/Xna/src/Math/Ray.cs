@@ -18,23 +18,6 @@ namespace Microsoft.Xna.Framework
         }
 
         #region Methods
-        /// <summary>Null when parallel or when the plane is behind the start.</summary>
-        public float? Intersects(Plane plane)
-        {
-            float den = Vector3.Dot(plane.Normal, Direction);
-            if (Math.Abs(den) < 1e-05f)
-                return null;
-
-            float distance = (-plane.D - Vector3.Dot(plane.Normal, Position)) / den;
-            if (distance < 0f)
-            {
-                if (distance < -1e-05f)
-                    return null;
-                return 0f;
-            }
-            return distance;
-        }
-
         /// <summary>0 when the start lies inside the sphere.</summary>
         public float? Intersects(BoundingSphere sphere)
         {

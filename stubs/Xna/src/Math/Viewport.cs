@@ -15,16 +15,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public float MaxDepth;
         #endregion
 
-        public float AspectRatio
-        {
-            get
-            {
-                if (Width == 0 || Height == 0)
-                    return 0f;
-                return Width / (float)Height;
-            }
-        }
-
         /// <summary>
         /// Screen point (pixels, depth MinDepth..MaxDepth) back to object space through the
         /// inverse of world * view * projection.
