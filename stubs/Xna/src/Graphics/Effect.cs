@@ -50,7 +50,7 @@ namespace Microsoft.Xna.Framework.Graphics
                 EffectParameter parameter;
                 if (!parameters.TryGetValue(name, out parameter))
                 {
-                    parameter = new EffectParameter(name);
+                    parameter = new EffectParameter();
                     parameters[name] = parameter;
                 }
                 return parameter;
@@ -61,15 +61,9 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>Keeps the last value set.</summary>
     public class EffectParameter
     {
-        string name;
         object value;
 
-        internal EffectParameter(string name)
-        {
-            this.name = name;
-        }
-
-        public string Name { get { return name; } }
+        internal EffectParameter() { }
 
         public void SetValue(float value) { this.value = value; }
         public void SetValue(float[] value) { this.value = value; }

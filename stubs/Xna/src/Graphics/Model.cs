@@ -6,16 +6,14 @@
 //
 // <XnaContent>
 //   <Asset Type="Microsoft.Xna.Framework.Graphics.Model">
-//     <Bones>                                   (optional; without it there is one identity bone "Root")
+//     <Bones>                                   (optional; without it there is one identity bone)
 //       <Item>
-//         <Name>Root</Name>
 //         <Parent>-1</Parent>                   (index of an earlier bone; -1 or absent = none)
 //         <Transform>1 0 0 0 0 1 0 0 0 0 1 0 0 0 0 1</Transform>   (16 floats, row by row; absent = identity)
 //       </Item>
 //     </Bones>
 //     <Meshes>
 //       <Item>
-//         <Name>Room</Name>
 //         <ParentBone>0</ParentBone>            (absent = 0)
 //         <BoundingSphere>0 0 0 100</BoundingSphere>   (centre x y z, radius)
 //         <MeshParts>                           (each part gets its own placeholder Effect)
@@ -76,11 +74,10 @@ namespace Microsoft.Xna.Framework.Graphics
             {
                 int parent = item["Parent"] == null ? -1 : ReadInt(item["Parent"]);
                 Matrix transform = item["Transform"] == null ? Matrix.Identity : (Matrix)content.ReadObject(item["Transform"], typeof(Matrix));
-                bones.Add(new ModelBone(bones.Count, item["Name"] == null ? null : item["Name"].InnerText,
-                    parent < 0 ? null : bones[parent], transform));
+                bones.Add(new ModelBone(bones.Count, parent < 0 ? null : bones[parent], transform));
             }
             if (bones.Count == 0)
-                bones.Add(new ModelBone(0, "Root", null, Matrix.Identity));
+                bones.Add(new ModelBone(0, null, Matrix.Identity));
 
             List<ModelMesh> meshes = new List<ModelMesh>();
             foreach (XmlElement item in ContentManager.Children(asset["Meshes"]))
@@ -98,8 +95,7 @@ namespace Microsoft.Xna.Framework.Graphics
                     part.VertexStride = ReadInt(partItem["VertexStride"]);
                     parts.Add(part);
                 }
-                ModelMesh mesh = new ModelMesh(assetName, item["Name"] == null ? null : item["Name"].InnerText,
-                    bones[ReadInt(item["ParentBone"])],
+                ModelMesh mesh = new ModelMesh(assetName, bones[ReadInt(item["ParentBone"])],
                     new BoundingSphere(new Vector3(sphere[0], sphere[1], sphere[2]), sphere[3]), parts);
                 if (item["Tag"] != null)
                     mesh.Tag = content.ReadObject(item["Tag"], typeof(object));
@@ -122,19 +118,16 @@ namespace Microsoft.Xna.Framework.Graphics
     public class ModelBone
     {
         int index;
-        string name;
         ModelBone parent;
 
-        internal ModelBone(int index, string name, ModelBone parent, Matrix transform)
+        internal ModelBone(int index, ModelBone parent, Matrix transform)
         {
             this.index = index;
-            this.name = name;
             this.parent = parent;
             Transform = transform;
         }
 
         public int Index { get { return index; } }
-        public string Name { get { return name; } }
         public ModelBone Parent { get { return parent; } }
         public Matrix Transform { get; set; }
     }
@@ -143,7 +136,6 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         #region Fields
         string modelName;
-        string name;
         ModelBone parentBone;
         BoundingSphere boundingSphere;
         ModelMeshPartCollection meshParts;
@@ -152,10 +144,9 @@ namespace Microsoft.Xna.Framework.Graphics
         VertexBuffer vertexBuffer = new VertexBuffer();
         #endregion
 
-        internal ModelMesh(string modelName, string name, ModelBone parentBone, BoundingSphere boundingSphere, List<ModelMeshPart> parts)
+        internal ModelMesh(string modelName, ModelBone parentBone, BoundingSphere boundingSphere, List<ModelMeshPart> parts)
         {
             this.modelName = modelName;
-            this.name = name;
             this.parentBone = parentBone;
             this.boundingSphere = boundingSphere;
             indexBuffer = new IndexBuffer(modelName);
@@ -167,7 +158,6 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         #region Properties
-        public string Name { get { return name; } }
         public ModelBone ParentBone { get { return parentBone; } }
         public BoundingSphere BoundingSphere { get { return boundingSphere; } }
         public ModelMeshPartCollection MeshParts { get { return meshParts; } }
