@@ -343,6 +343,10 @@ namespace Tests
             Assert.Equal(1234, StorageManager.myHiscore.lrbrl3coop);
             Assert.False(StorageManager.myConfig.SoundEnable);
             Assert.Equal(1.75f, StorageManager.myConfig.player2.curSpeed);
+
+            StorageManager.myConfig = null;
+            StorageManager.LoadConfig();                 // after the load closed the container
+            Assert.False(StorageManager.myConfig.SoundEnable);
         }
         #endregion
     }

@@ -387,6 +387,55 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void RestartTurnsTheEnemyBackToItsFirstSegment()
+        {
+            using (GameDriver d = new GameDriver())
+            {
+                ContentManager content = Stage1(d);
+                myCamera camera = StageCamera(d.game);
+                EnemyWaypoint path = Waypoints(false, 0, 20000f, 5, 0, 0, 0, -20, 20, -20);
+                path.waypointList[1].rotY = MathHelper.PiOver2;
+                MovingEnemy enemy = Cockroach(d.game, content, path);
+                for (int i = 0; i < 7; i++)
+                    enemy.Update(camera, frame);
+                Assert.Equal(0f, enemy.GetWorld().M11, 3);   // turned on the second segment
+                enemy.Restart();
+                enemy.Update(camera, frame);
+                Assert.Equal(1f, enemy.GetWorld().M11, 3);
+            }
+        }
+
+        [Fact]
+        public void WaveOfAnUnknownModelIsSkippedAndTheRestLoad()
+        {
+            using (GameDriver d = new GameDriver())
+            {
+                ContentManager content = Stage1(d);
+                WaveWaypoint waves = content.Load<WaveWaypoint>("Data\\waypoint\\waypoint0");
+                int all = new WaypointMovingEnemy(d.game, content).movingEnemies.Count;
+                waves.waveList[0].model = 99;
+                WaypointMovingEnemy loaded = new WaypointMovingEnemy(d.game, content);
+                Assert.Equal(all - 1, loaded.movingEnemies.Count);
+                Assert.Equal(all - 1, WaypointMovingEnemy.totalEnemy);
+            }
+        }
+
+        [Fact]
+        public void LevelMeshIsCulledWhereItsBonePlacesIt()
+        {
+            using (GameDriver d = new GameDriver())
+            {
+                ContentManager content = Stage1(d);
+                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                level.modelTransforms[0] = Matrix.CreateTranslation(new Vector3(0, 0, 50000)); // behind the camera
+                for (int i = 0; i < 4; i++)                   // the cull test runs after 50 ms
+                    level.Update(StageCamera(d.game), frame);
+                bool[] partShow = (bool[])typeof(Level).GetField("partShow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level);
+                Assert.False(partShow[0]);
+            }
+        }
+
         /// <summary>Points for cockroach types 1-6: bouncing gun (RT), rapid fire (LT), bomb (LB).</summary>
         [Theory]
         [InlineData("RT", 3, 3, 4, 5, 10, 8)]
@@ -420,6 +469,48 @@ namespace Tests
                     player.Update(camera, frame); // sums the weapons' scores
                     Assert.Equal(points[type - 1], player.playerScore);
                 }
+            }
+        }
+
+        [Fact]
+        public void RapidFireKillsEveryCockroachOnTheRayBeforeTheWall()
+        {
+            using (GameDriver d = new GameDriver())
+            {
+                ContentManager content = Stage1(d);
+                myCamera camera = StageCamera(d.game);
+                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                List<MovingEnemy> enemies = new List<MovingEnemy>();
+                enemies.Add(Cockroach(d.game, content, Waypoints(false, 0, 20000, 0, 0, -300, 0, -400))); // where the centre ray meets the floor
+                EnemyWaypoint nearer = Waypoints(false, 0, 20000, 0, 0, -200, 0, -400);
+                nearer.waypointList[0].posY = 30;             // on the ray, nearer the camera
+                enemies.Add(Cockroach(d.game, content, nearer));
+                foreach (MovingEnemy enemy in enemies)
+                    enemy.Update(camera, frame);
+                PlayerWeapon player = new PlayerWeapon(d.game, content, PlayerIndex.One, level, enemies, new ParticleManager(d.game, content));
+                player.cursorPos = new Vector2(640, 360);
+                d.Press("LT", 1);
+                player.Update(camera, frame);
+                Assert.Equal(2, player.weapon02.shotHit);
+            }
+        }
+
+        [Fact]
+        public void BouncingShotKeepsItsSpeedAfterTheBounce()
+        {
+            using (GameDriver d = new GameDriver())
+            {
+                ContentManager content = Stage1(d);
+                myCamera camera = StageCamera(d.game);
+                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                PlayerWeapon player = new PlayerWeapon(d.game, content, PlayerIndex.One, level, new List<MovingEnemy>(), new ParticleManager(d.game, content));
+                player.cursorPos = new Vector2(640, 360);
+                Bullet01 shot = ((Bullet01[])typeof(Weapon01).GetField("bulletList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player.weapon01))[0];
+                d.Press("RT", 1);
+                for (int i = 0; i < 60 && !shot.isHitWallYet; i++)
+                    player.Update(camera, frame);
+                Assert.True(shot.isHitWallYet);
+                Assert.Equal(1f, shot.direction.Length(), 3);
             }
         }
 

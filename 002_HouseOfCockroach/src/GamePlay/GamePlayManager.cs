@@ -385,17 +385,17 @@ namespace House_Of_Cockroach.GamePlay
         public void Update(GameTime gameTime)
         {
             if (!isFlagStart) return;
-            // The workers read this field, so it must be set before their start events are
-            // signalled.
+            // The workers read this field and the camera, so both must be updated before their
+            // start events are signalled.
             gamePlayGameTime = gameTime;
+            //management camera and level
+            camera.Update(gamePlayGameTime);
+            flyCamEditor.Update(gamePlayGameTime);
+
             //for multithreading cpu
             movingEnemyUpdateStart.Set();
             collistionUpdateStart.Set();
             particleUpdateStart.Set();
-
-            //management camera and level
-            camera.Update(gamePlayGameTime);
-            flyCamEditor.Update(gamePlayGameTime);
 
             level.Update(camera, gamePlayGameTime);
                 
@@ -418,6 +418,11 @@ namespace House_Of_Cockroach.GamePlay
         /// <param name="gameTime">updated via screen manager</param>
         public void DrawGamePlay(GameTime gameTime)
         {
+            // Joining here, before the weapons and particles are drawn, keeps Draw from reading
+            // them while their workers still update them.
+            particleUpdateStop.WaitOne();
+            collistionUpdateStop.WaitOne();
+
             sky.Draw(camera.view, camera.projection); //background
             level.Draw(camera);
             waypointMovingEnemy.Draw(camera, gameTime);
@@ -446,12 +451,6 @@ namespace House_Of_Cockroach.GamePlay
             //end of Bloom Post Processing
 
             hudGamePlay.Draw(gameTime);
-           
-            // Joining here at the end of Draw keeps Update from signalling these workers again
-            // while a frame's work is unfinished.
-            particleUpdateStop.WaitOne();
-            collistionUpdateStop.WaitOne();
-            
         }
         /// <summary>
         /// Draw gameplay in 3D and HUD check loading data has been executed

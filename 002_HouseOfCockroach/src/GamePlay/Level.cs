@@ -225,10 +225,13 @@ namespace House_Of_Cockroach.GamePlay
                 {
                     BoundingFrustum frust = camera.cameraSight;
 
-                    // The bounding sphere uses only the level world matrix, not the mesh bone
-                    // transform.
+                    // The bounding sphere is placed with the mesh bone transform, as Draw places
+                    // the mesh.
+                    Matrix.Multiply(
+                        ref modelTransforms[mesh.ParentBone.Index], ref world,
+                        out worldTransform);
                     XNAUtils.TransformBoundingSphere1(
-                        mesh.BoundingSphere, ref world, ref basicCollisBB);
+                        mesh.BoundingSphere, ref worldTransform, ref basicCollisBB);
 
                     ContainmentType ct = frust.Contains(basicCollisBB);
 

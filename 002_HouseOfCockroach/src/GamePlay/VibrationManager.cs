@@ -111,12 +111,13 @@ namespace House_Of_Cockroach.GamePlay
                 // slowed.
                 this.leftTime -= gameTime.ElapsedRealTime.Milliseconds;
                 this.rightTime -= gameTime.ElapsedRealTime.Milliseconds;
-                // When both timers run out, both motors stop. Their strengths are kept and add to
-                // the next request.
+                // When both timers run out, both motors stop and their strengths are cleared.
                 if (this.leftTime < 0 && this.rightTime < 0)
                 {
                     this.leftTime = 0;
                     this.rightTime = 0;
+                    leftMotor = 0;
+                    rightMotor = 0;
                     GamePad.SetVibration(myPlayerIndex, 0, 0);
                 }
                 else

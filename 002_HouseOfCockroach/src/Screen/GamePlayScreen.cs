@@ -1047,13 +1047,13 @@ namespace House_Of_Cockroach.Screen
             //draw blurred horizontal
             game.GraphicsDevice.SetRenderTarget(0, rt);
             // This is a two-pass blur: horizontal into rt, then vertical from rt into rt2.
-            // Dividing blurSum by the width turns it into a texel-sized offset, since texture
-            // coordinates run 0–1.
+            // Dividing blurSum by the width, then the height, turns it into a texel-sized offset,
+            // since texture coordinates run 0–1.
             blom.SetBlurEffectParameters(blurSum / bloomResult.Width, 0.0f);
             SpriteBatchHelper.DrawQuad(spritebatch, bloomResult, blom.gaussianBlurEffect);
             //draw vertical
             game.GraphicsDevice.SetRenderTarget(0, rt2);
-            blom.SetBlurEffectParameters(0.0f, blurSum / rt.Width);
+            blom.SetBlurEffectParameters(0.0f, blurSum / rt.Height);
             SpriteBatchHelper.DrawQuad(spritebatch, rt.GetTexture(), blom.gaussianBlurEffect);
             // This restores the back buffer so the quads that follow reach the screen and not rt2.
             game.GraphicsDevice.SetRenderTarget(0, null);
@@ -1265,7 +1265,7 @@ namespace House_Of_Cockroach.Screen
 
             //draw vertical
             game.GraphicsDevice.SetRenderTarget(0, rt2);
-            blom.SetBlurEffectParameters(0.0f, blurSum / rt.Width);
+            blom.SetBlurEffectParameters(0.0f, blurSum / rt.Height);
             SpriteBatchHelper.DrawQuad(spritebatch, rt.GetTexture(), blom.gaussianBlurEffect);
 
             game.GraphicsDevice.SetRenderTarget(0, null);

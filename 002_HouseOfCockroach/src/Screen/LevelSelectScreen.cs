@@ -311,9 +311,9 @@ namespace House_Of_Cockroach.Screen
                 // The slide strip texture is treated as 2176 px wide and wrapped horizontally; at
                 // 2177 the scroll restarts.
                 if (slidePos >= 2177) slidePos = 0;
-                // Before 1048 a full 1126-px window fits inside the strip, since 1048 + 1126 is
-                // about 2174.
-                if (slidePos < 1048)
+                // Up to 1050 a full 1126-px window fits inside the strip, since 1050 + 1126 is
+                // 2176.
+                if (slidePos <= 1050)
                 {
                     ScreenManager.DrawCommonSprite(spriteBatch, textLevelSlide,//texture
                                            78, 517,//pos
@@ -428,9 +428,10 @@ namespace House_Of_Cockroach.Screen
                     // with the rest.
                     greyEffect.Parameters["alpha"].SetValue(alpha / 255.0f);
 
-                    // SaveState restores the device state after the effect pass, so later plain
-                    // batches are not affected.
-                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                    // Immediate sorting sends each sprite while the grey pass is on. SaveState
+                    // restores the device state after the effect pass, so later plain batches are
+                    // not affected.
+                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
 
                     foreach (EffectPass pass in greyEffect.CurrentTechnique.Passes)
                     {

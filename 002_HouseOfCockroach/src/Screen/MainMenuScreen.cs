@@ -191,7 +191,6 @@ namespace House_Of_Cockroach.Screen
                 }
                 else if (curIndex == 3)
                 {
-                    ScreenManager.audioManager.PlayMenuSound("A Button");
                     stage = MainMenuStage.showPopUp;
                     popUpScale = 0.0f;
                     // The popup opens with entry 1 selected, so an accidental A press closes the

@@ -224,10 +224,10 @@ namespace House_Of_Cockroach.Screen
                     GamePlayManager.gamePlayMode = GamePlayMode.coop;
                 else
                     GamePlayManager.gamePlayMode = GamePlayMode.vs;
-                // The load starts before the close animation, so the pop-up shrinks while the
-                // spinner runs.
-                LoadingData();
+                // The close animation is set before the load starts, so the worker's change of
+                // stage is not overwritten; the pop-up shrinks while the spinner runs.
                 stage = PlayerSelectStage.hidePopUp;
+                LoadingData();
             }
         }
 

@@ -64,11 +64,10 @@ namespace House_Of_Cockroach.Storage
                 }
                 if ((StorageDevice != null) && (StorageDevice.IsConnected))
                 {
-                    if (storageContainer == null)
+                    // The container is disposed at the end of each load and save, so a later
+                    // load reopens it.
+                    if (storageContainer == null || storageContainer.IsDisposed)
                     {
-                        // The container is disposed at the end of this method but the field is not
-                        // nulled. A later load sees a non-null, disposed container and skips
-                        // reopening it. Only the save callbacks check IsDisposed.
                         storageContainer = StorageDevice.OpenContainer("HOC");
                     }
 
@@ -107,8 +106,8 @@ namespace House_Of_Cockroach.Storage
         }
 
         /// <summary>
-        /// A missing file gives an empty HiscoreXML. A malformed file throws out of Deserialize
-        /// before the stream is closed, leaving that to the caller's catch.
+        /// A missing file gives an empty HiscoreXML. A malformed file throws out of Deserialize to
+        /// the caller's catch; the stream is closed either way.
         /// </summary>
         public static HiscoreXML LoadXMLHiscore(string path)
         {
@@ -116,10 +115,11 @@ namespace House_Of_Cockroach.Storage
 
             if (File.Exists(path))
             {
-                Stream stream = File.OpenRead(path);
-                XmlSerializer xmlSer = new XmlSerializer(typeof(HiscoreXML));
-                output = (HiscoreXML)xmlSer.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = File.OpenRead(path))
+                {
+                    XmlSerializer xmlSer = new XmlSerializer(typeof(HiscoreXML));
+                    output = (HiscoreXML)xmlSer.Deserialize(stream);
+                }
             }
             else
             {
@@ -209,7 +209,8 @@ namespace House_Of_Cockroach.Storage
 
         /// <summary>
         /// Unlike the other callbacks, this path has no try/catch and never changes notUseStorage,
-        /// so a storage error here propagates to the caller.
+        /// so a storage error here propagates to the caller. A container disposed by an earlier
+        /// load or save is reopened.
         /// </summary>
         public static void LoadConfig()
         {
@@ -231,7 +232,7 @@ namespace House_Of_Cockroach.Storage
             }
             if ((StorageDevice != null) && (StorageDevice.IsConnected))
             {
-                if (storageContainer == null)
+                if (storageContainer == null || storageContainer.IsDisposed)
                 {
                     storageContainer = StorageDevice.OpenContainer("HOC");
                 }
@@ -254,10 +255,11 @@ namespace House_Of_Cockroach.Storage
 
             if (File.Exists(path))
             {
-                Stream stream = File.OpenRead(path);
-                XmlSerializer xmlSer = new XmlSerializer(typeof(MyGameConfigXML));
-                output = (MyGameConfigXML)xmlSer.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = File.OpenRead(path))
+                {
+                    XmlSerializer xmlSer = new XmlSerializer(typeof(MyGameConfigXML));
+                    output = (MyGameConfigXML)xmlSer.Deserialize(stream);
+                }
             }
             else
             {

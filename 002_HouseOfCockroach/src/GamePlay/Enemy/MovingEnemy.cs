@@ -87,8 +87,8 @@ namespace House_Of_Cockroach.GamePlay.Enemy
 
         #region public Ohters
         /// <summary>
-        /// Resets the path and the clock only; the rotation matrix and world keep their last values
-        /// until the next Update.
+        /// Resets the path, the clock and the rotation to the first segment; world keeps its last
+        /// value until the next Update.
         /// </summary>
         public void Restart()
         {
@@ -99,6 +99,7 @@ namespace House_Of_Cockroach.GamePlay.Enemy
             GetPosition(curIndex, ref curPos);
             GetPosition(curIndex + 1, ref nextPos);
             LoadingCurKeyFrame(curIndex);
+            UpdateRotationMatrix(curIndex);
 
             isDead = false;
         }

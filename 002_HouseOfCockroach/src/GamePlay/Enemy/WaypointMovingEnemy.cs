@@ -108,9 +108,8 @@ namespace House_Of_Cockroach.GamePlay.Enemy
                 {
                     // for anim please see the KeyFrameData for information
                     string modelName = GetModelName(i);
-                    // An unknown model stops loading entirely, so later waves are dropped;
-                    // totalEnemy is then left at its previous value rather than the new count.
-                    if (modelName == null) return;
+                    // A wave whose model is not in the enemy list is skipped like an empty one.
+                    if (modelName == null) continue;
                     KeyFrameData[] KeyFrameData = GetModelKeyFrame(i);
 
                     MovingEnemy me = new MovingEnemy(this.game, modelName, waveWaypoint.waveList[i], KeyFrameData, animEffectData, gamePlayContent);

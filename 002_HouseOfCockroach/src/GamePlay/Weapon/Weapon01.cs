@@ -62,6 +62,7 @@ namespace House_Of_Cockroach.GamePlay.Weapon
         float distanceCovered2;
         Vector3 direction2;
         Ray pointerRay2;
+        Vector3 hitPos;
         #endregion
 
         #region Constructor
@@ -193,11 +194,13 @@ namespace House_Of_Cockroach.GamePlay.Weapon
                             if (disToEnemy > distanceCovered2)
                                 continue;
                             
-                            pointerRay2.Position.X = pointerRay2.Position.X + pointerRay2.Direction.X * disToEnemy;
-                            pointerRay2.Position.Y = pointerRay2.Position.Y + pointerRay2.Direction.Y * disToEnemy;
-                            pointerRay2.Position.Z = pointerRay2.Position.Z + pointerRay2.Direction.Z * disToEnemy;
+                            // The hit point is kept apart, so the later enemies are still tested
+                            // along this frame's whole segment.
+                            hitPos.X = pointerRay2.Position.X + pointerRay2.Direction.X * disToEnemy;
+                            hitPos.Y = pointerRay2.Position.Y + pointerRay2.Direction.Y * disToEnemy;
+                            hitPos.Z = pointerRay2.Position.Z + pointerRay2.Direction.Z * disToEnemy;
 
-                            particleManager.EnQueueShoot1(pointerRay2.Position);
+                            particleManager.EnQueueShoot1(hitPos);
                             
                             movingEnemy[j].isDead = true;
                             shotHit++;
@@ -205,8 +208,8 @@ namespace House_Of_Cockroach.GamePlay.Weapon
                             Addpoint(movingEnemy[j].modelID);
                             isHit = true;
 
-                            if (pointerRay2.Position != null)
-                                ScreenManager.audioManager.Play3DCueCopy("cock die", pointerRay2.Position); 
+                            if (hitPos != null)
+                                ScreenManager.audioManager.Play3DCueCopy("cock die", hitPos); 
                         }
                     }
                 }
@@ -258,10 +261,8 @@ namespace House_Of_Cockroach.GamePlay.Weapon
 
                     normal.Normalize();
 
-                    // Reflects the frame's movement vector, of length shotSpeed, not the unit
-                    // direction. The new direction is therefore about 20 long instead of 1. This
-                    // scales the nudge, the ray and later motion.
-                    FernMath.ReflectionVector3(direction, normal, ref reflect);
+                    // Reflects the unit direction, so the bullet keeps its speed after the bounce.
+                    FernMath.ReflectionVector3(bullet.direction, normal, ref reflect);
 
                     bullet.direction.X = reflect.X;
                     bullet.direction.Y = reflect.Y;

@@ -46,6 +46,7 @@ namespace House_Of_Cockroach.GamePlay.Weapon
         float distanceToWall;
         float disToEnemy;
         float x;
+        Vector3 hitPos;
         #endregion
 
         #region Constructor
@@ -143,21 +144,20 @@ namespace House_Of_Cockroach.GamePlay.Weapon
                             
                             movingEnemy[j].isDead = true;
 
-                            // The ray origin is moved to the hit point. Later pests in the loop
-                            // are then tested from there, against the same distanceToWall measured
-                            // from the original origin.
-                            pointerRay.Position.X = pointerRay.Position.X + pointerRay.Direction.X * disToEnemy;
-                            pointerRay.Position.Y = pointerRay.Position.Y + pointerRay.Direction.Y * disToEnemy;
-                            pointerRay.Position.Z = pointerRay.Position.Z + pointerRay.Direction.Z * disToEnemy;
+                            // The hit point is kept apart from the ray, so later pests in the loop
+                            // are tested from the same origin as distanceToWall.
+                            hitPos.X = pointerRay.Position.X + pointerRay.Direction.X * disToEnemy;
+                            hitPos.Y = pointerRay.Position.Y + pointerRay.Direction.Y * disToEnemy;
+                            hitPos.Z = pointerRay.Position.Z + pointerRay.Direction.Z * disToEnemy;
 
-                            particleManager.EnQueueShoot1(pointerRay.Position);
+                            particleManager.EnQueueShoot1(hitPos);
 
                             shotHit++;
                             isHit = true;
                             Addpoint(movingEnemy[j].modelID);
                             
-                            if (pointerRay.Position != null)
-                                ScreenManager.audioManager.Play3DCueCopy("cock die", pointerRay.Position); 
+                            if (hitPos != null)
+                                ScreenManager.audioManager.Play3DCueCopy("cock die", hitPos); 
                         }
                     }
                 }

@@ -244,7 +244,8 @@ namespace House_Of_Cockroach.GamePlay.Weapon
                         bulletList[i].isAlive = true;
 
                         // Spawns the bomb one step along the ray, with lastPos at the ray origin.
-                        // The first measured distance is therefore shotSpeed.
+                        // The first move overwrites lastPos, so the wall distance below is taken
+                        // from the spawn point.
                         bulletList[i].curPos.X = pointerRay.Position.X + pointerRay.Direction.X * shotSpeed;
                         bulletList[i].curPos.Y = pointerRay.Position.Y + pointerRay.Direction.Y * shotSpeed;
                         bulletList[i].curPos.Z = pointerRay.Position.Z + pointerRay.Direction.Z * shotSpeed;
@@ -269,7 +270,7 @@ namespace House_Of_Cockroach.GamePlay.Weapon
 
                         if (isCollision)
                         {
-                            bulletList[i].distanceToMainWall = distanceToWall;
+                            bulletList[i].distanceToMainWall = distanceToWall - shotSpeed;
                         }
                         else if (!isCollision)
                         {

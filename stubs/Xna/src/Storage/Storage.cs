@@ -34,7 +34,16 @@ namespace Microsoft.Xna.Framework.Storage
             this.path = path;
         }
 
-        public string Path { get { return path; } }
+        /// <summary>As in XNA, a disposed container no longer gives its path.</summary>
+        public string Path
+        {
+            get
+            {
+                if (isDisposed)
+                    throw new ObjectDisposedException("StorageContainer");
+                return path;
+            }
+        }
         public bool IsDisposed { get { return isDisposed; } }
 
         public void Dispose()
