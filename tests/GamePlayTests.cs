@@ -335,6 +335,11 @@ namespace Tests
             return new ContentManager(d.game.Services, "Content");
         }
 
+        static Level StageLevel(GameDriver d, ContentManager content)
+        {
+            return new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+        }
+
         static myCamera StageCamera(Game game)
         {
             return new myCamera(game, new Vector3(0, 100, 0), new Vector3(0, 0, -300), Vector3.Up);
@@ -427,7 +432,7 @@ namespace Tests
             using (GameDriver d = new GameDriver())
             {
                 ContentManager content = Stage1(d);
-                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                Level level = StageLevel(d, content);
                 level.modelTransforms[0] = Matrix.CreateTranslation(new Vector3(0, 0, 50000)); // behind the camera
                 for (int i = 0; i < 4; i++)                   // the cull test runs after 50 ms
                     level.Update(StageCamera(d.game), frame);
@@ -447,7 +452,7 @@ namespace Tests
             {
                 ContentManager content = Stage1(d);
                 myCamera camera = StageCamera(d.game);
-                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                Level level = StageLevel(d, content);
                 List<MovingEnemy> enemies = new List<MovingEnemy>();
                 enemies.Add(Cockroach(d.game, content, Waypoints(false, 0, 20000, 0, 0, -300, 0, -400))); // stands where the centre ray meets the floor
                 WaypointMovingEnemy.totalEnemy = 1; // the bouncing gun checks this many, as WaypointMovingEnemy sets it
@@ -479,7 +484,7 @@ namespace Tests
             {
                 ContentManager content = Stage1(d);
                 myCamera camera = StageCamera(d.game);
-                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                Level level = StageLevel(d, content);
                 List<MovingEnemy> enemies = new List<MovingEnemy>();
                 enemies.Add(Cockroach(d.game, content, Waypoints(false, 0, 20000, 0, 0, -300, 0, -400))); // where the centre ray meets the floor
                 EnemyWaypoint nearer = Waypoints(false, 0, 20000, 0, 0, -200, 0, -400);
@@ -502,7 +507,7 @@ namespace Tests
             {
                 ContentManager content = Stage1(d);
                 myCamera camera = StageCamera(d.game);
-                Level level = new Level(d.game, content.Load<LevelData>("Data\\commonLevel\\common0"), content);
+                Level level = StageLevel(d, content);
                 PlayerWeapon player = new PlayerWeapon(d.game, content, PlayerIndex.One, level, new List<MovingEnemy>(), new ParticleManager(d.game, content));
                 player.cursorPos = new Vector2(640, 360);
                 Bullet01 shot = ((Bullet01[])typeof(Weapon01).GetField("bulletList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player.weapon01))[0];
